@@ -2,13 +2,10 @@ using System.Windows.Forms;
 using System.Data.OleDb;
 using Aspose.Email;
 using Aspose.Email.Mapi;
-using Aspose.Email.Mime;
 using Aspose.Email.Clients.Exchange;
 using Aspose.Email.Clients.Imap;
 using Aspose.Email.Clients;
 using Aspose.Email.Clients.Exchange.WebService;
-using Aspose.Email.Clients.Exchange.WebService.Xml;
-using Aspose.Email.Exchange;
 
 namespace QuadeRio
 {

@@ -392,9 +392,9 @@ namespace QuadeRio
                     // argument. A null or empty path is passed unchanged.
                     string pdfArgument = string.IsNullOrEmpty(pdfFile) ? pdfFile : "\"" + pdfFile + "\"";
                     System.Diagnostics.Process proc = System.Diagnostics.Process.Start("TestOCR.exe", pdfArgument);
-                    // Blocks the UI thread until the tool exits, so LoadData sees its output.
+                    // Blocks the UI thread until the tool exits, so CreateAllNodesForOtherfiles sees its output.
                     proc.WaitForExit();
-                    LoadData();
+                    CreateAllNodesForOtherfiles();
                 }
                 
                 }

@@ -92,23 +92,23 @@ namespace QuadeRio
                 // A one-digit value gets a fixed prefix, and a two-digit value is left as it is.
                 // The year is never prefixed.
                 if (day.Length == 1)
-                    day = A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7985) + day;
+                    day = StringTable.Get(7985) + day;
                 if (month.Length == 1)
-                    month = A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7985) + month;
+                    month = StringTable.Get(7985) + month;
 
                 year = mapiMessage.DeliveryTime.Year.ToString();
 
                 hour = mapiMessage.DeliveryTime.Hour.ToString();
                 if (hour.Length == 1)
-                    hour = A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7985) + hour;
+                    hour = StringTable.Get(7985) + hour;
 
                 minute = mapiMessage.DeliveryTime.Minute.ToString();
                 if (minute.Length == 1)
-                    minute = A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7985) + minute;
+                    minute = StringTable.Get(7985) + minute;
 
                 second = mapiMessage.DeliveryTime.Second.ToString();
                 if (second.Length == 1)
-                    second = A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7985) + second;
+                    second = StringTable.Get(7985) + second;
             }
             catch
             {
@@ -116,23 +116,23 @@ namespace QuadeRio
                 month = mailMessage.Date.Month.ToString();
 
                 if (day.Length == 1)
-                    day = A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7985) + day;
+                    day = StringTable.Get(7985) + day;
                 if (month.Length == 1)
-                    month = A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7985) + month;
+                    month = StringTable.Get(7985) + month;
 
                 year = mailMessage.Date.Year.ToString();
 
                 hour = mailMessage.Date.Hour.ToString();
                 if (hour.Length == 1)
-                    hour = A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7985) + hour;
+                    hour = StringTable.Get(7985) + hour;
 
                 minute = mailMessage.Date.Minute.ToString();
                 if (minute.Length == 1)
-                    minute = A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7985) + minute;
+                    minute = StringTable.Get(7985) + minute;
 
                 second = mailMessage.Date.Second.ToString();
                 if (second.Length == 1)
-                    second = A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7985) + second;
+                    second = StringTable.Get(7985) + second;
 
             }
 
@@ -141,43 +141,43 @@ namespace QuadeRio
             // same number always gives the same text.
             if (c2baef437467e633bdc8b725f14ce106a == 0)
             {
-                fileName = (subject + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7872) + day + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7875) + month + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7875) + year);
+                fileName = (subject + StringTable.Get(7872) + day + StringTable.Get(7875) + month + StringTable.Get(7875) + year);
             }
             else if (c2baef437467e633bdc8b725f14ce106a == 1)
             {
-                fileName = (sender + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7872) + subject + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7872) + year + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7875) + month + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7875) + day);
+                fileName = (sender + StringTable.Get(7872) + subject + StringTable.Get(7872) + year + StringTable.Get(7875) + month + StringTable.Get(7875) + day);
             }
             else if (c2baef437467e633bdc8b725f14ce106a == 2)
             {
-                fileName = (sender + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7872) + subject + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7872) + day + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7875) + month + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7875) + year);
+                fileName = (sender + StringTable.Get(7872) + subject + StringTable.Get(7872) + day + StringTable.Get(7875) + month + StringTable.Get(7875) + year);
             }
             else if (c2baef437467e633bdc8b725f14ce106a == 3)
             {
-                fileName = (day + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7875) + month + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7875) + year + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7872) + sender + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7872) + subject);
+                fileName = (day + StringTable.Get(7875) + month + StringTable.Get(7875) + year + StringTable.Get(7872) + sender + StringTable.Get(7872) + subject);
             }
             else if (c2baef437467e633bdc8b725f14ce106a == 4)
             {
                 // This is the only pattern that uses separator 5828, placed between the day and
                 // the hour, and the only one that includes seconds.
-                fileName = (year + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7875) + month + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7875) + day + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(5828) + hour + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7872) + minute + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7872) + second + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7872) + sender + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7872) + subject);
+                fileName = (year + StringTable.Get(7875) + month + StringTable.Get(7875) + day + StringTable.Get(5828) + hour + StringTable.Get(7872) + minute + StringTable.Get(7872) + second + StringTable.Get(7872) + sender + StringTable.Get(7872) + subject);
             }
             else if (c2baef437467e633bdc8b725f14ce106a == 5)
             {
                 // Hour and minute are joined with no separator between them, and seconds are not
                 // used. Pattern 6 does the same.
-                fileName = (year + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7875) + month + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7875) + day + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7875) + hour + minute);
+                fileName = (year + StringTable.Get(7875) + month + StringTable.Get(7875) + day + StringTable.Get(7875) + hour + minute);
             }
             else if (c2baef437467e633bdc8b725f14ce106a == 6)
             {
-                fileName = (sender + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7872) + year + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7875) + month + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7875) + day + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7875) + hour + minute);
+                fileName = (sender + StringTable.Get(7872) + year + StringTable.Get(7875) + month + StringTable.Get(7875) + day + StringTable.Get(7875) + hour + minute);
             }
             else if (c2baef437467e633bdc8b725f14ce106a == 7)
             {
-                fileName = (month + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7875) + day + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7875) + year + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7872) + subject + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7872) + sender);
+                fileName = (month + StringTable.Get(7875) + day + StringTable.Get(7875) + year + StringTable.Get(7872) + subject + StringTable.Get(7872) + sender);
             }
             else if (c2baef437467e633bdc8b725f14ce106a == 8)
             {
-                fileName = (year + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7875) + month + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7875) + day + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7872) + sender + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(7872) + subject);
+                fileName = (year + StringTable.Get(7875) + month + StringTable.Get(7875) + day + StringTable.Get(7872) + sender + StringTable.Get(7872) + subject);
             }
             else if (c2baef437467e633bdc8b725f14ce106a == 9)
             {

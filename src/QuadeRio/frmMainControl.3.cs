@@ -1,6 +1,5 @@
 namespace QuadeRio
 {
-    using Aspose.Email.Mail;
     using Aspose.Email.Mapi;
     using System;
     using System.Drawing.Drawing2D;
@@ -22,7 +21,7 @@ namespace QuadeRio
                 StreamWriter streamWriter;
                 FileStream output = null;
                 FileInfo info;
-                string path = (strLogDirectoryPath + A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(210999));
+                string path = (strLogDirectoryPath + StringTable.Get(210999));
                 info = new FileInfo(path);
                 // Creates the file on first use and appends afterwards, so earlier lines are kept.
                 if (!info.Exists)
@@ -36,6 +35,21 @@ namespace QuadeRio
                 streamWriter = new StreamWriter(output);
                 streamWriter.WriteLine(message);
                 streamWriter.Close();
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        /// Appends one line to MBOXSummary.txt in strLogDirectoryPath, the file shown when a run
+        /// ends. Any failure is swallowed, as in WriteLog.
+        /// </summary>
+        private void WriteSummaryInFile(string message)
+        {
+            try
+            {
+                File.AppendAllText(strLogDirectoryPath + "\\MBOXSummary.txt", message + Environment.NewLine);
             }
             catch
             {
@@ -68,7 +82,7 @@ namespace QuadeRio
             DateTime date = messageDate;
             // When the date's text equals this stored string, the message's delivery date is used
             // instead.
-            if (messageDate.ToString() == A.cb3f848a6ba9cf23d08b3e6b9e15e936b.cec2bc96fe71adfa13c6ce59b1ff6520f(211028))
+            if (messageDate.ToString() == StringTable.Get(211028))
             {
                 date = message.DeliveryTime.Date;
             }
@@ -83,7 +97,7 @@ namespace QuadeRio
                 // filterCount is raised before any test. If the test throws, for example when
                 // Subject is null at the Length check, the filter counts as unmatched and the
                 // message fails.
-                if (this.c6e67e1ab542b126e44e3ee8881ad6a6b.Checked)
+                if (this.chkSubject.Checked)
                 {
                     filterCount++;
                     if (subject.Length > 0)
@@ -102,7 +116,7 @@ namespace QuadeRio
                         subject = subject.Replace('\t', '_');
                         subject = subject.Replace('\n', '_');
                     }
-                    string subjectFilter = this.c8305a72078d57b25525d8bf54273ff0e.Text.ToString();
+                    string subjectFilter = this.txtSubject.Text.ToString();
                     // A case-insensitive substring test. Filter "inv" matches subject "Invoice
                     // 12".
                     if (((subject.Length > 0) && (subjectFilter.Length > 0)) && (subject.ToLower().IndexOf(subjectFilter.ToLower(), 0) != -1))
@@ -116,7 +130,7 @@ namespace QuadeRio
             }
             try
             {
-                if (this.cda53727e689cca95a9c189503c06ab39.Checked)
+                if (this.chkFrom.Checked)
                 {
                     filterCount++;
                     // Uses the same replacement and substring rules as the subject filter.
@@ -134,7 +148,7 @@ namespace QuadeRio
                         from = from.Replace('\t', '_');
                         from = from.Replace('\n', '_');
                     }
-                    string fromFilter = this.cc39c59c5230bd0e6a96343686fb69542.Text.ToString();
+                    string fromFilter = this.txtFrom.Text.ToString();
                     if (((from.Length > 0) && (fromFilter.Length > 0)) && (from.ToLower().IndexOf(fromFilter.ToLower(), 0) != -1))
                     {
                         matchCount++;
@@ -164,7 +178,7 @@ namespace QuadeRio
                         recipients = recipients.Replace('\t', '_');
                         recipients = recipients.Replace('\n', '_');
                     }
-                    string toFilter = this.cec6cd2d6da27b27379dbf4b120eae147.Text.ToString();
+                    string toFilter = this.txtTo.Text.ToString();
                     if (((recipients.Length > 0) && (toFilter.Length > 0)) && (recipients.ToLower().IndexOf(toFilter.ToLower(), 0) != -1))
                     {
                         matchCount++;
@@ -176,11 +190,11 @@ namespace QuadeRio
             }
             try
             {
-                if (this.c80f0e3d2070e8007d2dc1422ee162994.Checked)
+                if (this.chkDateFrom.Checked)
                 {
                     filterCount++;
-                    DateTime startValue = this.c7d7ddc1697973c23123a47f75816c96b.Value;
-                    DateTime endValue = this.c5b2fe10a6501121e82f293169633a561.Value;
+                    DateTime startValue = this.dtpFrom.Value;
+                    DateTime endValue = this.dtpTo.Value;
                     // Time parts are dropped, so only calendar days are compared.
                     DateTime startDate = new DateTime(startValue.Year, startValue.Month, startValue.Day);
                     date = new DateTime(date.Year, date.Month, date.Day);

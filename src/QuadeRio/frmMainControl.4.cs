@@ -41,7 +41,7 @@ namespace QuadeRio
                 catch (Exception exMess)
                 {
 
-                    blCancel = true;
+                    bCancelConvert = true;
                     System.Windows.Forms.DialogResult result = TopMostMessageBox.Show(exMess.Message, strMessageBoxCaption);
                     return;
                 }
@@ -94,7 +94,7 @@ namespace QuadeRio
                     {
                         lnMail++;
 
-                        if (blCancel==true)
+                        if (bCancelConvert==true)
                         {
                             break;
                         }
@@ -434,11 +434,15 @@ namespace QuadeRio
                             }
                             //****
 
+                            // A message the filter rejects is neither converted nor counted.
+                            if (blUse && !MatchesFilter(Aspose.Email.Mapi.MapiMessage.FromMailMessage(mailMessage), Convert.ToString(mailMessage.From), mailMessage.Date))
+                                blUse = false;
+
                             if (blUse == true)
                             {
                                 iMesCounter++;
                                 //Update the sart and end indices.
-                                GL_UpdateResult(iMesCounter);
+                                UpdateConvertProgress(iMesCounter);
 
                                 try
                                 {
@@ -665,7 +669,7 @@ namespace QuadeRio
                                         String strHTMLName = string.Empty;
 
                                         //Get the mail subject date time for name make the file(s).
-                                        strMailSubject = GL_Get_Name(MM, mailMessageCheck, iMesCounter);
+                                        strMailSubject = GetExportFileName(MM, mailMessageCheck, iMesCounter);
 
                                         strHTMLName = folderPath + "\\" + strMailSubject;
                                         strHTMLName = strHTMLName + ".pdf";
@@ -759,11 +763,11 @@ namespace QuadeRio
                                             {
                                                 iTextSharp.text.Rectangle rectangle = RA_reader.GetPageSizeWithRotation(j);
                                                 PdfContentByte customBackGround = RA_pdfStamper.GetUnderContent(j);
-                                                customBackGround.SetFontAndSize(BaseFont.CreateFont("Arial", BaseFont.CP1252, BaseFont.NOT_EMBEDDED), 25);
+                                                customBackGround.SetFontAndSize(BaseFont.CreateFont(BaseFont.HELVETICA, BaseFont.CP1252, BaseFont.NOT_EMBEDDED), 25);
                                                 PdfGState gState = new PdfGState();
                                                 gState.FillOpacity = 0.4f;
                                                 customBackGround.SetGState(gState);
-                                                customBackGround.SetColorFill(BaseColor.BLUE);
+                                                customBackGround.SetColorFill(new BaseColor(0, 0, 255));
                                                 customBackGround.BeginText();
                                                 customBackGround.ShowTextAligned(Element.ALIGN_CENTER, "License expired", (rectangle.Width) / 2, (rectangle.Height) / 2, 45);
                                                 customBackGround.EndText();
@@ -855,7 +859,7 @@ namespace QuadeRio
                 try
                 {
                     string ServerString = "Folder: " + strTreePath;
-                    GL_WriteLogMessage(ServerString);
+                    WriteSummaryInFile(ServerString);
 
                     if (blDemo == true || blExclude == true)
                         ServerString = "   Finish - Total: " + counter.ToString();
@@ -865,7 +869,7 @@ namespace QuadeRio
                     else
                         ServerString = "   Finish - Total: " + counter.ToString();
 
-                    GL_WriteLogMessage(ServerString);
+                    WriteSummaryInFile(ServerString);
                 }
                 catch
                 {

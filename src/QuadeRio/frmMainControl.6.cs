@@ -42,38 +42,38 @@ namespace QuadeRio
 			// A non-zero format index writes to a folder and index 0 writes to a single file. The
 			// destination box is cleared first, so a cancelled dialog leaves it empty rather than
 			// stale.
-			if (c0d35085531b4f91dfea7d944fb06f073 != 0)
+			if (iSelectedImapStore != 0)
 			{
-				c6f4d8efa4a0e1384a293eba384501112.Text = string.Empty;
-				c8fc5b7e36c6e90d207f03d19c4ee77f5.SelectedPath = string.Empty;
-				if (c8fc5b7e36c6e90d207f03d19c4ee77f5.ShowDialog() != DialogResult.OK)
+				txt_Selectpath.Text = string.Empty;
+				folderBrowserDialog.SelectedPath = string.Empty;
+				if (folderBrowserDialog.ShowDialog() != DialogResult.OK)
 				{
 					return;
 				}
 			
 				// The 14-digit stamp runs from year down to second, so names sort in time order.
 				strDateTime = DateTime.Now.ToString("yyyyMMddHHmmss");
-				strTargetFolder = c8fc5b7e36c6e90d207f03d19c4ee77f5.SelectedPath;
+				strTargetFolder = folderBrowserDialog.SelectedPath;
 				// The dated subfolder is created right away, before any conversion runs. Picking
 				// twice in the same second reuses the same folder name.
 				strTargetFolder += "\\" + strDateTime; 
 				DirectoryInfo newFolder = Directory.CreateDirectory(strTargetFolder);
 				
-				c6f4d8efa4a0e1384a293eba384501112.Text = strTargetFolder;
+				txt_Selectpath.Text = strTargetFolder;
 				cd881fa8da77802341cb52a7356c4d646 = StringTable.Get(221568);
 			}
-			else if (c0d35085531b4f91dfea7d944fb06f073 == 0)
+			else if (iSelectedImapStore == 0)
 			{
-				c6f4d8efa4a0e1384a293eba384501112.Text = string.Empty;
+				txt_Selectpath.Text = string.Empty;
 				strDateTime = DateTime.Now.ToString("yyyyMMddHHmmss");
 				strTargetFileName = "archive" + strDateTime;
 				
 				// Only a suggested name is set. The box is filled only if the user confirms the
 				// dialog.
-				c56580acaf6bb281dd67b3bf0b59e5db1.FileName = strTargetFileName; 
-				if (c56580acaf6bb281dd67b3bf0b59e5db1.ShowDialog() == DialogResult.OK)
+				saveFileDialog_Destination.FileName = strTargetFileName; 
+				if (saveFileDialog_Destination.ShowDialog() == DialogResult.OK)
 				{
-					c6f4d8efa4a0e1384a293eba384501112.Text = c56580acaf6bb281dd67b3bf0b59e5db1.FileName;
+					txt_Selectpath.Text = saveFileDialog_Destination.FileName;
 					cd881fa8da77802341cb52a7356c4d646 = StringTable.Get(210922);
 				}
 			}
@@ -94,18 +94,20 @@ namespace QuadeRio
 				// does nothing.
 				Process process = Process.Start(MBoxArchiver.Resources.UI.SyveTraMBOXArchiver, cca4bc298e7af3936d79c316c561088c7);
 				process.WaitForExit();
-				frmMainControl_Open();
+				frmMainControl_Load(this, EventArgs.Empty);
 			}
 		}
 		
 		private void cmdCancel_Click(object sender,  EventArgs e)
 		{
+			// The conversion loops check the flag at the next message; UpdateForm clears it.
+			bCancelConvert = true;
 		}
 		
 		private void cbSaveAs_Select(object sender, EventArgs e)
 		{
 			// Keeps the chosen save-as index for later use.
-			c2baef437467e633bdc8b725f14ce106a = cb0c301f4f2776ee930529e69bd1509db.SelectedIndex;
+			c2baef437467e633bdc8b725f14ce106a = defaultComboListBox.SelectedIndex;
 		}
 		
 		private void cmbboxTargetFormat_Selected(object sender,  EventArgs e)
@@ -117,19 +119,19 @@ namespace QuadeRio
 			c39efb5a2ddb1ee3b694917669326e5ca.Visible = false;
 			cfc36503e25b150c8390afa9cd7dc7b48.Visible = false;
 			c7090db3324da6b8f9c037297873f715d.Visible = false;
-			c6f4d8efa4a0e1384a293eba384501112.Text = "";
-			c8d39576f9747ee6d7745f07bb1cc98f1.Enabled = true;
+			txt_Selectpath.Text = "";
+			btnDestBrowse.Enabled = true;
 			c5c532afcc2b0cf0d4d6469ed26169e7f.Visible = false;
 			// The extra tab page is removed on every change and only the formats that need it use
 			// it.
-			c0db53b431976cd5a78030b229630d7e9.TabPages.Remove(c396c357d1c5f86be61437e092ea72545);
-			c0d35085531b4f91dfea7d944fb06f073 = c92cabefa7a50bd5bdfcca38a91b49773.SelectedIndex;
+			TabCtrl.TabPages.Remove(SearchPage);
+			iSelectedImapStore = destinationType.SelectedIndex;
 			
-			if (c0d35085531b4f91dfea7d944fb06f073 == 0)
+			if (iSelectedImapStore == 0)
 			{
-				c008024532a6931f3af3fa57c626b872d.Visible = true;
-				c6f4d8efa4a0e1384a293eba384501112.Visible = true;
-				c8d39576f9747ee6d7745f07bb1cc98f1.Visible = true;
+				lblSelectPath.Visible = true;
+				txt_Selectpath.Visible = true;
+				btnDestBrowse.Visible = true;
 				c79277dbd57f3f52e2865930b74c3aa4b.Visible = false;
 				c08b10f6f963fac7ace5671f93ac26e50.Visible = false;
 				ca74f06d1f7a6540832dd34632167ffd3.Visible = false;
@@ -140,13 +142,13 @@ namespace QuadeRio
 				c3672916314dc5a2d2422a5464b1cbc5a.Visible = false;
 				c7f447d83e4189ccfec93b07a4450079b.Visible = true;
 				ca2c5df4f9676f630492d7622202fa320.Visible = true;
-				cb0c301f4f2776ee930529e69bd1509db.Visible = false;
-				c03071ce92632e3c4da3ecfe44037258f.Visible = false;
+				defaultComboListBox.Visible = false;
+				lblDefault.Visible = false;
 				
-				c6f4d8efa4a0e1384a293eba384501112.Text = Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);
-				c56580acaf6bb281dd67b3bf0b59e5db1.InitialDirectory = c6f4d8efa4a0e1384a293eba384501112.Text;
+				txt_Selectpath.Text = Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);
+				saveFileDialog_Destination.InitialDirectory = txt_Selectpath.Text;
 				cd881fa8da77802341cb52a7356c4d646 = StringTable.Get(210922);
-				c56580acaf6bb281dd67b3bf0b59e5db1.Filter = "ISO File (*.ISO)|*.iso";
+				saveFileDialog_Destination.Filter = "ISO File (*.ISO)|*.iso";
 				
 				string strDateTime = DateTime.Now.ToString("yyyyMMddHHmmss");
 				string strTargetFileName = null;
@@ -164,10 +166,10 @@ namespace QuadeRio
 					{
 						strFolderName = srcMboxFiles[0].ToString().Substring(intSeparatorPosition + 1);
 						strTargetFileName = strDateTime + StringTable.Get(7872) + strFolderName;
-						c56580acaf6bb281dd67b3bf0b59e5db1.FileName = strTargetFileName;
+						saveFileDialog_Destination.FileName = strTargetFileName;
 						// Gives Desktop\<stamp><separator><name>.iso, matching the name pre-set in
 						// the save dialog.
-						c6f4d8efa4a0e1384a293eba384501112.Text = c6f4d8efa4a0e1384a293eba384501112.Text + "\\" + strTargetFileName + ".iso";
+						txt_Selectpath.Text = txt_Selectpath.Text + "\\" + strTargetFileName + ".iso";
 					}
 					c68aa550447893d91f4878d331e4ee382.Enabled = false;
 					c68aa550447893d91f4878d331e4ee382.Checked = false;
@@ -183,21 +185,21 @@ namespace QuadeRio
 						// "inbox.mbx" becomes "inbox".
 						strSourceFileName = strSourceFileName.Substring(0, strSourceFileName.Length - 4);
 						strTargetFileName = strDateTime + StringTable.Get(7872) + strSourceFileName;
-						c56580acaf6bb281dd67b3bf0b59e5db1.FileName = strTargetFileName;
-						c6f4d8efa4a0e1384a293eba384501112.Text = c6f4d8efa4a0e1384a293eba384501112.Text + "\\" + strTargetFileName + ".iso";
+						saveFileDialog_Destination.FileName = strTargetFileName;
+						txt_Selectpath.Text = txt_Selectpath.Text + "\\" + strTargetFileName + ".iso";
 					}
 				}
 				else if (!c68aa550447893d91f4878d331e4ee382.Checked)
 				{
 					strTargetFileName = "archive" + strDateTime;
-					c56580acaf6bb281dd67b3bf0b59e5db1.FileName = strTargetFileName;
-					c6f4d8efa4a0e1384a293eba384501112.Text = c56580acaf6bb281dd67b3bf0b59e5db1.InitialDirectory + "\\" + strTargetFileName + ".iso";
+					saveFileDialog_Destination.FileName = strTargetFileName;
+					txt_Selectpath.Text = saveFileDialog_Destination.InitialDirectory + "\\" + strTargetFileName + ".iso";
 				}
 				else
 				{
 					strTargetFileName = strDateTime;
-					c56580acaf6bb281dd67b3bf0b59e5db1.FileName = strTargetFileName;
-					c6f4d8efa4a0e1384a293eba384501112.Text = c56580acaf6bb281dd67b3bf0b59e5db1.InitialDirectory + "\\" + strTargetFileName + ".iso";
+					saveFileDialog_Destination.FileName = strTargetFileName;
+					txt_Selectpath.Text = saveFileDialog_Destination.InitialDirectory + "\\" + strTargetFileName + ".iso";
 				}
 				
 				c68aa550447893d91f4878d331e4ee382.Visible = true;
@@ -210,11 +212,11 @@ namespace QuadeRio
 			
 			// Indices 16 to 23 put the destination selector away and show the alternative input
 			// group. Only 16 and 17 also show the extra tab page and the option checkboxes.
-			if (c0d35085531b4f91dfea7d944fb06f073 >= 16 && c0d35085531b4f91dfea7d944fb06f073 <= 23)
+			if (iSelectedImapStore >= 16 && iSelectedImapStore <= 23)
 			{
-				if (c0d35085531b4f91dfea7d944fb06f073 == 16)
+				if (iSelectedImapStore == 16)
 				{
-					c396c357d1c5f86be61437e092ea72545.Text = StringTable.Get(221745);
+					SearchPage.Text = StringTable.Get(221745);
 					cdf9c03725eec4acd7397877b68247588.Text = StringTable.Get(221776);
 					c79277dbd57f3f52e2865930b74c3aa4b.Text = StringTable.Get(221825);
 					c5c532afcc2b0cf0d4d6469ed26169e7f.Visible = true;
@@ -241,9 +243,9 @@ namespace QuadeRio
 						cd562295bb75ed018959544fbf16b6ae7.Text = StringTable.Get(221551);
 					}
 				}
-				else if (c0d35085531b4f91dfea7d944fb06f073 == 17)
+				else if (iSelectedImapStore == 17)
 				{
-					c396c357d1c5f86be61437e092ea72545.Text = StringTable.Get(221745);
+					SearchPage.Text = StringTable.Get(221745);
 					cdf9c03725eec4acd7397877b68247588.Text = StringTable.Get(221776);
 					c79277dbd57f3f52e2865930b74c3aa4b.Text = StringTable.Get(222004);
 					c5c532afcc2b0cf0d4d6469ed26169e7f.Visible = true;
@@ -266,37 +268,37 @@ namespace QuadeRio
 						cd562295bb75ed018959544fbf16b6ae7.Text = StringTable.Get(221551);
 					}
 				}
-				else if (c0d35085531b4f91dfea7d944fb06f073 == 18)
+				else if (iSelectedImapStore == 18)
 				{
 					c79277dbd57f3f52e2865930b74c3aa4b.Text = StringTable.Get(222041);
 				}
-				else if (c0d35085531b4f91dfea7d944fb06f073 == 19)
+				else if (iSelectedImapStore == 19)
 				{
 					c79277dbd57f3f52e2865930b74c3aa4b.Text = StringTable.Get(222088);
 				}
-				else if (c0d35085531b4f91dfea7d944fb06f073 == 20)
+				else if (iSelectedImapStore == 20)
 				{
 					c79277dbd57f3f52e2865930b74c3aa4b.Text = StringTable.Get(222139);
 				}
-				else if (c0d35085531b4f91dfea7d944fb06f073 == 21)
+				else if (iSelectedImapStore == 21)
 				{
 					c79277dbd57f3f52e2865930b74c3aa4b.Text = StringTable.Get(222178);
 				}
-				else if (c0d35085531b4f91dfea7d944fb06f073 == 22)
+				else if (iSelectedImapStore == 22)
 				{
 					c79277dbd57f3f52e2865930b74c3aa4b.Text = StringTable.Get(222223);
 				}
-				else if (c0d35085531b4f91dfea7d944fb06f073 == 23)
+				else if (iSelectedImapStore == 23)
 				{
 					c79277dbd57f3f52e2865930b74c3aa4b.Text = StringTable.Get(222268);
 				}
 				
 				cd881fa8da77802341cb52a7356c4d646 = StringTable.Get(221568);
-				cb0c301f4f2776ee930529e69bd1509db.Visible = false;
-				c03071ce92632e3c4da3ecfe44037258f.Visible = false;
-				c008024532a6931f3af3fa57c626b872d.Visible = false;
-				c6f4d8efa4a0e1384a293eba384501112.Visible = false;
-				c8d39576f9747ee6d7745f07bb1cc98f1.Visible = false;
+				defaultComboListBox.Visible = false;
+				lblDefault.Visible = false;
+				lblSelectPath.Visible = false;
+				txt_Selectpath.Visible = false;
+				btnDestBrowse.Visible = false;
 				c79277dbd57f3f52e2865930b74c3aa4b.Visible = true;
 				c08b10f6f963fac7ace5671f93ac26e50.Visible = true;
 				ca74f06d1f7a6540832dd34632167ffd3.Visible = true;
@@ -304,13 +306,13 @@ namespace QuadeRio
 				
 				string strDateTime = DateTime.Now.ToString("yyyyMMddHHmmss");
 				// For these formats the box holds only the time stamp, not a path.
-				c6f4d8efa4a0e1384a293eba384501112.Text = strDateTime;
+				txt_Selectpath.Text = strDateTime;
 				
-				if (c0d35085531b4f91dfea7d944fb06f073 == 16)
+				if (iSelectedImapStore == 16)
 				{
 					c7090db3324da6b8f9c037297873f715d.Enabled = true;
 				}
-				else if (c0d35085531b4f91dfea7d944fb06f073 == 17)
+				else if (iSelectedImapStore == 17)
 				{
 					c8b6d104fad4dda4578049a10deff8093.Visible = true;
 					c8b6d104fad4dda4578049a10deff8093.Text = StringTable.Get(222311);
@@ -319,7 +321,7 @@ namespace QuadeRio
 					c3672916314dc5a2d2422a5464b1cbc5a.Visible = false;
 					c7090db3324da6b8f9c037297873f715d.Enabled = true;
 				}
-				else if (c0d35085531b4f91dfea7d944fb06f073 == 23)
+				else if (iSelectedImapStore == 23)
 				{
 					c8b6d104fad4dda4578049a10deff8093.Visible = true;
 					c8b6d104fad4dda4578049a10deff8093.Text = StringTable.Get(222338);
@@ -337,11 +339,11 @@ namespace QuadeRio
 				return;
 			}
 			
-			if (c0d35085531b4f91dfea7d944fb06f073 == 14)
+			if (iSelectedImapStore == 14)
 			{
-				c008024532a6931f3af3fa57c626b872d.Visible = true;
-				c6f4d8efa4a0e1384a293eba384501112.Visible = true;
-				c8d39576f9747ee6d7745f07bb1cc98f1.Visible = true;
+				lblSelectPath.Visible = true;
+				txt_Selectpath.Visible = true;
+				btnDestBrowse.Visible = true;
 				c79277dbd57f3f52e2865930b74c3aa4b.Visible = false;
 				c08b10f6f963fac7ace5671f93ac26e50.Visible = false;
 				ca74f06d1f7a6540832dd34632167ffd3.Visible = false;
@@ -350,26 +352,26 @@ namespace QuadeRio
 				c9d32c236c78782684615dc63c65575f2.Visible = false;
 				c39efb5a2ddb1ee3b694917669326e5ca.Visible = false;
 				c3672916314dc5a2d2422a5464b1cbc5a.Visible = false;
-				cb0c301f4f2776ee930529e69bd1509db.Visible = false;
-				c03071ce92632e3c4da3ecfe44037258f.Visible = false;
+				defaultComboListBox.Visible = false;
+				lblDefault.Visible = false;
 				
-				c6f4d8efa4a0e1384a293eba384501112.Text = Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);
-				c56580acaf6bb281dd67b3bf0b59e5db1.InitialDirectory = c6f4d8efa4a0e1384a293eba384501112.Text;
+				txt_Selectpath.Text = Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);
+				saveFileDialog_Destination.InitialDirectory = txt_Selectpath.Text;
 				cd881fa8da77802341cb52a7356c4d646 = StringTable.Get(210922);
 				
 				string strDateTime = DateTime.Now.ToString("yyyyMMddHHmmss");
 				string strTargetFileName = "archive" + strDateTime;
-				c56580acaf6bb281dd67b3bf0b59e5db1.FileName = strTargetFileName;
-				c56580acaf6bb281dd67b3bf0b59e5db1.Filter = StringTable.Get(222369);
-				c6f4d8efa4a0e1384a293eba384501112.Text = c6f4d8efa4a0e1384a293eba384501112.Text + "\\" + strTargetFileName + StringTable.Get(222400);
+				saveFileDialog_Destination.FileName = strTargetFileName;
+				saveFileDialog_Destination.Filter = StringTable.Get(222369);
+				txt_Selectpath.Text = txt_Selectpath.Text + "\\" + strTargetFileName + StringTable.Get(222400);
 				return;
 			}
 			
-			cb0c301f4f2776ee930529e69bd1509db.Visible = true;
-			c03071ce92632e3c4da3ecfe44037258f.Visible = true;
-			c008024532a6931f3af3fa57c626b872d.Visible = true;
-			c6f4d8efa4a0e1384a293eba384501112.Visible = true;
-			c8d39576f9747ee6d7745f07bb1cc98f1.Visible = true;
+			defaultComboListBox.Visible = true;
+			lblDefault.Visible = true;
+			lblSelectPath.Visible = true;
+			txt_Selectpath.Visible = true;
+			btnDestBrowse.Visible = true;
 			c79277dbd57f3f52e2865930b74c3aa4b.Visible = false;
 			c08b10f6f963fac7ace5671f93ac26e50.Visible = false;
 			ca74f06d1f7a6540832dd34632167ffd3.Visible = false;
@@ -381,11 +383,11 @@ namespace QuadeRio
 			
 			// Index 15 needs a profile folder found in the user's application data. The flag stays
 			// false unless a folder is found.
-			if (c0d35085531b4f91dfea7d944fb06f073 == 15)
+			if (iSelectedImapStore == 15)
 			{
 				cf510adb4375fbd055697937f583dba0c = false;
-				cb0c301f4f2776ee930529e69bd1509db.Visible = false;
-				c03071ce92632e3c4da3ecfe44037258f.Visible = false;
+				defaultComboListBox.Visible = false;
+				lblDefault.Visible = false;
 				
 				string strProfilesFolder = Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
 				strProfilesFolder += StringTable.Get(222409);
@@ -447,7 +449,7 @@ namespace QuadeRio
 					cf510adb4375fbd055697937f583dba0c = true;
 					strProfileFolder += StringTable.Get(222695);
 					c115d12b4987509b55b69412e66b678d3 = strProfileFolder;
-					c6f4d8efa4a0e1384a293eba384501112.Text = c115d12b4987509b55b69412e66b678d3;
+					txt_Selectpath.Text = c115d12b4987509b55b69412e66b678d3;
 					return;
 				}
 				
@@ -458,15 +460,15 @@ namespace QuadeRio
 			}
 			
 			// Index 4 hides the save-as choice. Every other remaining format shows it.
-			if (c0d35085531b4f91dfea7d944fb06f073 == 4)
+			if (iSelectedImapStore == 4)
 			{
-				cb0c301f4f2776ee930529e69bd1509db.Visible = false;
-				c03071ce92632e3c4da3ecfe44037258f.Visible = false;
+				defaultComboListBox.Visible = false;
+				lblDefault.Visible = false;
 			}
 			else
 			{
-				cb0c301f4f2776ee930529e69bd1509db.Visible = true;
-				c03071ce92632e3c4da3ecfe44037258f.Visible = true;
+				defaultComboListBox.Visible = true;
+				lblDefault.Visible = true;
 			}
 			
 			string strCurrentDateTime = DateTime.Now.ToString("yyyyMMddHHmmss");
@@ -474,7 +476,7 @@ namespace QuadeRio
 			// Suggests Desktop\<stamp> but does not create it. The folder dialog path above does
 			// create its folder.
 			strCurrentUserDesktop += "\\" + strCurrentDateTime;
-			c6f4d8efa4a0e1384a293eba384501112.Text = strCurrentUserDesktop;
+			txt_Selectpath.Text = strCurrentUserDesktop;
 			cd881fa8da77802341cb52a7356c4d646 = StringTable.Get(221568);
 		}
 		

@@ -10,8 +10,6 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using Aspose.Email.Clients.Exchange;
 using Aspose.Email.Clients.Exchange.WebService;
-using Aspose.Email.Tools.Search;
-using Aspose.Email.Tools.Verifications;
 using System.Threading;
 using Aspose.Email.Mapi;
 using OutlookFolderInfo = Aspose.Email.Clients.Exchange.ExchangeFolderInfo;
@@ -200,6 +198,25 @@ namespace QuadeRio
         private OpenFileDialog openFileDialog_Import;
         private SaveFileDialog saveFileDialog_Log;
         private System.ComponentModel.BackgroundWorker backgroundWorker;
+
+        private int iSelectedImapStore;
+        private bool bCancelConvert = false;
+        private string strConvertFrom = string.Empty;
+        private string strRemainLog = string.Empty;
+        private string strProcessArguments = string.Empty;
+        private string strServerAddress = string.Empty;
+        private int iFolderIndex;
+        private List<string> SelectedFolders = new List<string>();
+        private List<string> DestFolders = new List<string>();
+        private List<string> objDestinationUserDomainBased = new List<string>();
+        private Contact[] actualDestinationUsers = new Contact[0];
+        private FolderInfo folderInfo_Write;
+        private string cd881fa8da77802341cb52a7356c4d646;
+        private int c2baef437467e633bdc8b725f14ce106a;
+        private bool cf510adb4375fbd055697937f583dba0c;
+        private string c115d12b4987509b55b69412e66b678d3;
+        private bool cea0507e9942dfddb700be96879a7a496;
+        private string cca4bc298e7af3936d79c316c561088c7;
         #endregion
 
         #region Form Event
@@ -209,6 +226,8 @@ namespace QuadeRio
         public frmMainControl()
         {
             InitializeComponent();
+            Initialize();
+            getApplicationTitltle();
             this.FormClosing += new FormClosingEventHandler(frmMainControl_FormClosing);
             // Runs after InitializeComponent because the column objects are created there.
             dgvRemoveUsers.Columns.AddRange(new DataGridViewColumn[] { dgAddUsersId, dgAddUsersName, dgRemoveButton });
@@ -250,6 +269,45 @@ namespace QuadeRio
                 // Runs after the defaults are set, so the certificate rule is in place before any
                 // server connection is made from this window.
                 BypassCertificateError();
+        }
+
+        /// <summary>
+        /// The source mailboxes by name, file name without extension, for the account map.
+        /// </summary>
+        private void load_OST_Users()
+        {
+            MdaemonUsers.Clear();
+            foreach (object strMboxFile in srcMboxFiles)
+                MdaemonUsers.Add(System.IO.Path.GetFileNameWithoutExtension(strMboxFile.ToString().Replace('\\', '/')));
+        }
+
+        private void cmdConvert_Click(object sender, EventArgs e)
+        {
+            cmdConvert.Enabled = false;
+            UpdateConvertProgress(0);
+            backgroundWorker.RunWorkerAsync();
+        }
+
+        private void backgroundWorker_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
+        {
+            EvaluateMboxFiles();
+        }
+
+        /// <summary>
+        /// True when no copy of the helper started by LaunchExternalTool is still running.
+        /// </summary>
+        private bool IsFindUserAccountClosed()
+        {
+            return System.Diagnostics.Process.GetProcessesByName("helper").Length == 0;
+        }
+
+        /// <summary>
+        /// Puts the destination picked from the menu into the selected account-map row.
+        /// </summary>
+        private void mouseClickOnMenuItem(object sender, EventArgs e)
+        {
+            if (this.gridAccountMap.CurrentRow != null)
+                this.gridAccountMap.CurrentRow.Cells[1].Value = ((ToolStripItem)sender).Text;
         }
         #region Event Handler
 

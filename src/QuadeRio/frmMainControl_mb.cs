@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using Aspose.Email;
 using Aspose.Email.Storage.Mbox;
-using Aspose.Email.Mime;
 using System.Net.Mail;
 
 
@@ -25,7 +24,7 @@ namespace QuadeRio
                     {
                         // Checked only between files, so a file already started runs to the end
                         // before the loop stops.
-                        if (c98c03ebc4b9adc4d643cca97aec9601d)
+                        if (bCancelConvert)
                             break;
 
                         string strMboxFileName = string.Empty;
@@ -74,13 +73,13 @@ namespace QuadeRio
                             {
                                 // Each file gets its own folder named after it, extension
                                 // included, under the mirrored subfolder.
-                                strDestinationDirectory = c6f4d8efa4a0e1384a293eba384501112.Text + "\\" + strNewSubFolderName + "\\" + strMboxFileName;
+                                strDestinationDirectory = txt_Selectpath.Text + "\\" + strNewSubFolderName + "\\" + strMboxFileName;
                                 DirectoryInfo di = Directory.CreateDirectory(strDestinationDirectory);
 
                             }
                             else
                             {
-                                strDestinationDirectory = c6f4d8efa4a0e1384a293eba384501112.Text + '\\' + strMboxFileName;
+                                strDestinationDirectory = txt_Selectpath.Text + '\\' + strMboxFileName;
                                 Directory.CreateDirectory(strDestinationDirectory);
                             }
                         }
@@ -95,18 +94,18 @@ namespace QuadeRio
 
 
                 string strMessage = string.Empty;
-                if (c98c03ebc4b9adc4d643cca97aec9601d)
+                if (bCancelConvert)
                     strMessage = "Conversion has been cancelled.";
                 else
                     strMessage = "Conversion has been done.";
 
-                strMessage += "\r\nCheck the output folder:  " + c6f4d8efa4a0e1384a293eba384501112.Text.Trim();
+                strMessage += "\r\nCheck the output folder:  " + txt_Selectpath.Text.Trim();
 
                 try
                 {
-                    string strTextLine = "Stop at : " + c6f4d8efa4a0e1384a293eba384501112.Text.Trim();
+                    string strTextLine = "Stop at : " + txt_Selectpath.Text.Trim();
                     WriteSummaryInFile(strTextLine);
-                    if (c98c03ebc4b9adc4d643cca97aec9601d)
+                    if (bCancelConvert)
                     {
                         WriteSummaryInFile("Conversion has been cancelled.");
                     }
@@ -118,10 +117,10 @@ namespace QuadeRio
                 catch { }
 
 
-                // Read before ResetControls, so the folder opened at the end is the one this run
+                // Read before UpdateForm, so the folder opened at the end is the one this run
                 // wrote to, even if the text box changes.
-                string strTemp = c6f4d8efa4a0e1384a293eba384501112.Text;
-                ResetControls();
+                string strTemp = txt_Selectpath.Text;
+                UpdateForm();
                 DialogResult dr = TopMostMessageBox.Show(strMessage, strMessageBoxCaption);
 
                 if (blDemo)
