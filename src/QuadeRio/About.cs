@@ -11,7 +11,7 @@ namespace QuadeRio
         public About()
         {
             Label lblTitle = new Label { Text = Application.ProductName, Location = new System.Drawing.Point(12, 12), Size = new System.Drawing.Size(260, 20) };
-            Label lblVersion = new Label { Text = "Version " + Application.ProductVersion, Location = new System.Drawing.Point(12, 40), Size = new System.Drawing.Size(260, 20) };
+            Label lblVersion = new Label { Text = "Version " + typeof(About).Assembly.GetName().Version, Location = new System.Drawing.Point(12, 40), Size = new System.Drawing.Size(260, 20) };
             Button btnOK = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new System.Drawing.Point(197, 70) };
             Controls.AddRange(new Control[] { lblTitle, lblVersion, btnOK });
             AcceptButton = btnOK;
