@@ -94,6 +94,8 @@ namespace QuadeRio.Tests
 
         void Tick(object sender, EventArgs e)
         {
+            // A dialog's form is shown again on its next use.
+            handled.RemoveWhere(f => !f.Visible);
             foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
             {
                 if (!f.Visible || handled.Contains(f))
