@@ -4,7 +4,6 @@ using Aspose.Email;
 using Aspose.Email.Mapi;
 using Aspose.Email.Clients.Exchange;
 using Aspose.Email.Clients.Imap;
-using Aspose.Email.Clients;
 using Aspose.Email.Clients.Exchange.WebService;
 
 namespace QuadeRio

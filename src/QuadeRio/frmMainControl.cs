@@ -2,7 +2,6 @@ using Aspose.Email.PersonalInfo;
 using Aspose.Email.Storage.Pst;
 using System;
 using Aspose.Email;
-using Aspose.Email.Clients;
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;

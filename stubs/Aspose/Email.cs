@@ -70,7 +70,7 @@ namespace Aspose.Email
             else
             {
                 // Attachments added after loading are written with the body parts.
-                if (Attachments.Count != Mime.Attachments.Count())
+                if (Attachments.Count != Mime.Attachments.OfType<MimePart>().Count())
                 {
                     BodyBuilder builder = new BodyBuilder { TextBody = Mime.TextBody, HtmlBody = Mime.HtmlBody };
                     foreach (Attachment attachment in Attachments)
