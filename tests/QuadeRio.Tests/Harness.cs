@@ -27,11 +27,6 @@ namespace QuadeRio.Tests
             throw new MissingFieldException(o.GetType().Name, name);
         }
 
-        public static void Set(object o, string name, object value)
-        {
-            o.GetType().GetField(name, All).SetValue(o, value);
-        }
-
         public static object Call(object o, string name, params object[] args)
         {
             try
