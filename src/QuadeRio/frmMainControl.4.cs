@@ -596,7 +596,7 @@ namespace QuadeRio
                                         try
                                         {
                                             if (mailMessageCheck.From.ToString().Length > 0)
-                                                strHeaderLine = strHeaderLine + "<br /><b>From: </b>" + mailMessageCheck.From.ToString() + "</span>";
+                                                strHeaderLine = strHeaderLine + "<br /><b>From: </b>" + System.Net.WebUtility.HtmlEncode(mailMessageCheck.From.ToString()) + "</span>";
                                         }
                                         catch
                                         {
@@ -604,7 +604,7 @@ namespace QuadeRio
                                         try
                                         {
                                             if (mailMessageCheck.To.ToString().Length > 0)
-                                                strHeaderLine = strHeaderLine + "<br /><b>To: </b>" + mailMessageCheck.To.ToString() + "</span>";
+                                                strHeaderLine = strHeaderLine + "<br /><b>To: </b>" + System.Net.WebUtility.HtmlEncode(mailMessageCheck.To.ToString()) + "</span>";
                                         }
                                         catch
                                         {
@@ -613,7 +613,7 @@ namespace QuadeRio
                                         try
                                         {
                                             if (mailMessageCheck.CC.Count > 0)
-                                                strHeaderLine = strHeaderLine + "<br /><b>CC: </b>" + mailMessageCheck.CC.ToString() + "</span>";
+                                                strHeaderLine = strHeaderLine + "<br /><b>CC: </b>" + System.Net.WebUtility.HtmlEncode(mailMessageCheck.CC.ToString()) + "</span>";
                                         }
                                         catch
                                         {
@@ -622,7 +622,7 @@ namespace QuadeRio
                                         try
                                         {
                                             if (mailMessageCheck.Bcc.Count > 0)
-                                                strHeaderLine = strHeaderLine + "<br /><b>BCC: </b>" + mailMessageCheck.Bcc.ToString() + "</span>";
+                                                strHeaderLine = strHeaderLine + "<br /><b>BCC: </b>" + System.Net.WebUtility.HtmlEncode(mailMessageCheck.Bcc.ToString()) + "</span>";
                                         }
                                         catch
                                         {
@@ -632,7 +632,7 @@ namespace QuadeRio
                                         {
                                             if (mailMessageCheck.Subject.ToString().Length > 0)
                                             {
-                                                strHeaderLine = strHeaderLine + "<br /><b>Subject: </b>" + mailMessageCheck.Subject.ToString() + "</span>";
+                                                strHeaderLine = strHeaderLine + "<br /><b>Subject: </b>" + System.Net.WebUtility.HtmlEncode(mailMessageCheck.Subject.ToString()) + "</span>";
                                                 strHeaderSubject = mailMessageCheck.Subject.ToString();
                                                 String strLengths = strHeaderSubject.Trim();
 

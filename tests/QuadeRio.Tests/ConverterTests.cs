@@ -96,7 +96,7 @@ namespace QuadeRio.Tests
 
                 PdfReader pdf = new PdfReader(output + "/inbox.mbox/Invoice 12232026.pdf");
                 string page = Encoding.UTF8.GetString(pdf.GetPageContent(1));
-                foreach (string text in new[] { "Subject: ", "Invoice 12", "Attachments: ", "report.bin", "Hello number 2.", "(From the start, this line was quoted.)", "License expired" })
+                foreach (string text in new[] { "Subject: ", "Alice Smith <alice@example.com>", "Invoice 12", "Attachments: ", "report.bin", "Hello number 2.", "(From the start, this line was quoted.)", "License expired" })
                     Assert.Contains(text, page);
                 PdfDictionary files = pdf.Catalog.GetAsDict(PdfName.Names).GetAsDict(PdfName.Embeddedfiles);
                 Assert.NotNull(files);
