@@ -133,10 +133,10 @@ namespace QuadeRio
             this.listView1.View = System.Windows.Forms.View.Details;
             System.Windows.Forms.Button[] buttons = { this.btnprev, this.chkAll, this.ChkAllRecordsProps, this.chkAllMyfiles, this.chkAllMyandEfiles, this.btnExport, this.btnWordToPDF, this.btnPDFOCR };
             string[] captions = { "Preview", "Tick Mails", "Tick All", "Tick Attached", "Tick Attached (All)", "Export", "Word to PDF", "PDF OCR" };
-            for (int i = 0; i < buttons.Length; i++)
+            for (int i = 0, x = 266; i < buttons.Length; x += buttons[i].Width + 4, i++)
             {
-                buttons[i].Location = new System.Drawing.Point(266 + i * 91, 312);
-                buttons[i].Size = new System.Drawing.Size(87, 25);
+                buttons[i].Location = new System.Drawing.Point(x, 312);
+                buttons[i].Size = new System.Drawing.Size(System.Windows.Forms.TextRenderer.MeasureText(captions[i], buttons[i].Font).Width + 16, 25);
                 buttons[i].Text = captions[i];
             }
             this.btnprev.Click += new System.EventHandler(this.btnprev_Click);
