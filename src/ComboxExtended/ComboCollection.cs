@@ -4,8 +4,9 @@ using System.Collections.Generic;
 namespace ComboxExtended
 {
     /// <summary>
-    /// Items live in ItemsBase rather than CollectionBase's own list, so ItemsBase must be set
-    /// before any member is used.
+    /// Items live in ItemsBase, and CollectionBase's own list keeps the same items in the same
+    /// order for Count, enumeration, Clear and RemoveAt, so ItemsBase must be set while still
+    /// empty, before any member is used.
     /// </summary>
     public class ComboCollection<TComboBoxItem> : System.Collections.CollectionBase
     {
@@ -25,14 +26,16 @@ namespace ComboxExtended
         public ComboBoxItem this[int index]
         {
             get { return ((ComboBoxItem)ItemsBase[index]); }
-            set { ItemsBase[index] = value; }
+            set { ItemsBase[index] = value; InnerList[index] = value; }
         }
 
         public int Add(ComboBoxItem value)
         {
             int i = ItemsBase.Add(value);
+            InnerList.Insert(i, value);
             // UpdateItems is called without a null check, so a handler must be attached before
-            // Add, Insert or Remove. It runs after the change, so handlers see the new contents.
+            // Add, Insert, Remove, RemoveAt or Clear. It runs after the change, so handlers see
+            // the new contents.
             UpdateItems(this, null);
             return i;
         }
@@ -45,12 +48,26 @@ namespace ComboxExtended
         public void Insert(int index, ComboBoxItem value)
         {
             ItemsBase.Insert(index, value);
+            InnerList.Insert(index, value);
             UpdateItems(this, null);
         }
 
         public void Remove(ComboBoxItem value)
         {
             ItemsBase.Remove(value);
+            InnerList.Remove(value);
+            UpdateItems(this, null);
+        }
+
+        protected override void OnRemoveComplete(int index, object value)
+        {
+            ItemsBase.Remove(value);
+            UpdateItems(this, null);
+        }
+
+        protected override void OnClearComplete()
+        {
+            ItemsBase.Clear();
             UpdateItems(this, null);
         }
 

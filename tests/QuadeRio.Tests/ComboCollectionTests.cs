@@ -21,9 +21,14 @@ namespace QuadeRio.Tests
                 items.Add(new ComboBoxItem("Blue"));
                 items.Insert(1, new ComboBoxItem("Green"));
                 items.Remove(red);
-                Assert.Equal(new[] { "Red", "Red,Blue", "Red,Green,Blue", "Green,Blue" }, seen);
                 Assert.Same(combo.Items[0], items[0]);
                 Assert.False(items.Contains(red));
+                // The members CollectionBase brings see the same items.
+                Assert.Equal(2, items.Count);
+                Assert.Equal(new[] { "Green", "Blue" }, items.Cast<ComboBoxItem>().Select(i => i.ToString()));
+                items.RemoveAt(0);
+                items.Clear();
+                Assert.Equal(new[] { "Red", "Red,Blue", "Red,Green,Blue", "Green,Blue", "Blue", "" }, seen);
             }
         }
     }
