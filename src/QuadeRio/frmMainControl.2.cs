@@ -35,7 +35,7 @@ namespace QuadeRio
                 if (mailMessage.Subject.ToString().Length > 0)
                 {
                     subject = mailMessage.Subject.ToString();
-                    subject.Trim();
+                    subject = subject.Trim();
                     // Characters that Windows file names cannot contain become '_'. For example,
                     // "Re: a/b?" becomes "Re_ a_b_".
                     subject = subject.Replace(':', '_');
@@ -49,6 +49,7 @@ namespace QuadeRio
                     subject = subject.Replace('/', '_');
                     subject = subject.Replace('\t', '_');
                     subject = subject.Replace('\n', '_');
+                    subject = subject.Replace('\r', '_');
                 }
             }
             catch
@@ -61,7 +62,7 @@ namespace QuadeRio
                 if (mailMessage.From.ToString().Length > 0)
                 {
                     sender = mailMessage.From.ToString();
-                    string trimmedSender = sender.Trim();
+                    sender = sender.Trim();
                     // The same replacements as for the subject apply here, so any '<', '>' or
                     // quote in the sender text also becomes '_'.
                     sender = sender.Replace(':', '_');

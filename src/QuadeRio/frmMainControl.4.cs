@@ -40,7 +40,8 @@ namespace QuadeRio
                 }
                 catch (Exception exMess)
                 {
-
+                    if (fsMbxSource != null)
+                        fsMbxSource.Close();
                     bCancelConvert = true;
                     System.Windows.Forms.DialogResult result = TopMostMessageBox.Show(exMess.Message, strMessageBoxCaption);
                     return;
@@ -410,7 +411,7 @@ namespace QuadeRio
                                             {
                                                 try
                                                 {
-                                                    System.IO.File.WriteAllBytes(strMessage, System.Text.Encoding.ASCII.GetBytes(strText));
+                                                    System.IO.File.WriteAllBytes(strMessage, System.Text.Encoding.UTF8.GetBytes(strText));
 
                                                     mailMessage = Aspose.Email.MailMessage.Load(strMessage);
                                                     for (int init = 0; init < attachmentPath.Count; init++)
@@ -457,7 +458,10 @@ namespace QuadeRio
                                 //Attachment for this email content checking.
                                 try
                                 {
-                                    String strCheck = MM.Body.Substring(0, 5);
+                                    // Only the temporary copy below may be deleted at the end, not
+                                    // an attachment found beside the mailbox.
+                                    attachment_path = System.IO.Path.GetTempPath();
+                                    String strCheck = MM.Body.Substring(0, 20);
                                     strCheck = strCheck.Trim();
 
                                     //Some Email might contain this text in the body.
@@ -713,12 +717,14 @@ namespace QuadeRio
                                             strPDFPath = folderPath + "\\" + "PDFPrinted" + ".pdf";
 
                                         // html file to pdf file
-                                        FileStream fileStream = new FileStream(strPath1, FileMode.Open);
-                                        var htmloptions = new Aspose.Pdf.HtmlLoadOptions(strPath1);
-                                        htmloptions.PageInfo.IsLandscape = false;
-                                        var document = new Aspose.Pdf.Document(fileStream, htmloptions);
-                                        document.Save(strPDFPath);
-                                        fileStream.Close();
+                                        using (FileStream fileStream = new FileStream(strPath1, FileMode.Open))
+                                        {
+                                            var htmloptions = new Aspose.Pdf.HtmlLoadOptions(strPath1);
+                                            htmloptions.PageInfo.IsLandscape = false;
+                                            var document = new Aspose.Pdf.Document(fileStream, htmloptions);
+                                            document.Save(strPDFPath);
+                                            fileStream.Close();
+                                        }
 
                                         //****** start
 
@@ -824,7 +830,14 @@ namespace QuadeRio
                     }
                     catch
                     {
-                        mailMessage = mboxIn.ReadNextMessage();
+                        try
+                        {
+                            mailMessage = mboxIn.ReadNextMessage();
+                        }
+                        catch
+                        {
+                            mailMessage = null;
+                        }
                     }
 
                 }

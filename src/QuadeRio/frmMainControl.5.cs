@@ -153,6 +153,7 @@ namespace QuadeRio
                                         }
                                     }
                                 }
+                                objShowDestination.Dispose();
                             }
                             if (this.objDestinationUserDomainBased.Count == 0)
                             {
@@ -686,6 +687,7 @@ namespace QuadeRio
             // handler, until the tool closes.
             System.Diagnostics.Process objProcess = System.Diagnostics.Process.Start("helper.example", strProcessArguments);
             objProcess.WaitForExit();
+            objProcess.Dispose();
             bool nvalue = IsFindUserAccountClosed();
         }
     }

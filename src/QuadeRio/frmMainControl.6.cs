@@ -94,6 +94,7 @@ namespace QuadeRio
 				// does nothing.
 				Process process = Process.Start(MBoxArchiver.Resources.UI.SyveTraMBOXArchiver, cca4bc298e7af3936d79c316c561088c7);
 				process.WaitForExit();
+				process.Dispose();
 				frmMainControl_Load(this, EventArgs.Empty);
 			}
 		}
@@ -122,8 +123,8 @@ namespace QuadeRio
 			txt_Selectpath.Text = "";
 			btnDestBrowse.Enabled = true;
 			c5c532afcc2b0cf0d4d6469ed26169e7f.Visible = false;
-			// The extra tab page is removed on every change and only the formats that need it use
-			// it.
+			// The extra tab page is removed on every change and only the formats that need it add it
+			// back.
 			TabCtrl.TabPages.Remove(SearchPage);
 			iSelectedImapStore = destinationType.SelectedIndex;
 			
@@ -181,9 +182,8 @@ namespace QuadeRio
 					if (intSeparatorPosition != -1)
 					{
 						strSourceFileName = srcMboxFiles[0].ToString().Substring(intSeparatorPosition + 1);
-						// Drops the last four characters, so "inbox.mbox" becomes "inbox.m" and
-						// "inbox.mbx" becomes "inbox".
-						strSourceFileName = strSourceFileName.Substring(0, strSourceFileName.Length - 4);
+						// Drops the extension, so "inbox.mbox" and "inbox.mbx" both become "inbox".
+						strSourceFileName = Path.GetFileNameWithoutExtension(strSourceFileName);
 						strTargetFileName = strDateTime + StringTable.Get(7872) + strSourceFileName;
 						saveFileDialog_Destination.FileName = strTargetFileName;
 						txt_Selectpath.Text = txt_Selectpath.Text + "\\" + strTargetFileName + ".iso";
@@ -216,6 +216,7 @@ namespace QuadeRio
 			{
 				if (iSelectedImapStore == 16)
 				{
+					TabCtrl.TabPages.Add(SearchPage);
 					SearchPage.Text = StringTable.Get(221745);
 					cdf9c03725eec4acd7397877b68247588.Text = StringTable.Get(221776);
 					c79277dbd57f3f52e2865930b74c3aa4b.Text = StringTable.Get(221825);
@@ -245,6 +246,7 @@ namespace QuadeRio
 				}
 				else if (iSelectedImapStore == 17)
 				{
+					TabCtrl.TabPages.Add(SearchPage);
 					SearchPage.Text = StringTable.Get(221745);
 					cdf9c03725eec4acd7397877b68247588.Text = StringTable.Get(221776);
 					c79277dbd57f3f52e2865930b74c3aa4b.Text = StringTable.Get(222004);
@@ -410,7 +412,7 @@ namespace QuadeRio
 					using (StreamReader reader = new StreamReader(strSettingsFile))
 					{
 						string strFirstLine = reader.ReadLine();
-						strProfileName = reader.ReadLine();
+						strProfileName = reader.ReadLine() ?? string.Empty;
 						strProfileName = strProfileName.Replace(StringTable.Get(222643), "");
 					}
 				}

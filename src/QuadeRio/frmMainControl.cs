@@ -248,6 +248,7 @@ namespace QuadeRio
             String tmp = "-";
             for (double i = 0; i + newWidth < leftWidth; i = i + newWidth)
                 tmp = tmp + "-";
+            g.Dispose();
             this.Text = tmp + this.Text.Trim();
         }
         protected override void Dispose(bool disposing)
@@ -362,9 +363,8 @@ namespace QuadeRio
                 if (d != -1)
                 {
                     folderName = srcMboxFiles[0].ToString().Substring(d + 1);
-                    // Drops exactly the last four characters, e.g. "Inbox.mbx" becomes "Inbox". A
-                    // name shorter than four characters throws.
-                    folderName = folderName.Substring(0, folderName.Length - 4);
+                    // Drops the extension, e.g. "Inbox.mbx" and "Inbox.mbox" become "Inbox".
+                    folderName = System.IO.Path.GetFileNameWithoutExtension(folderName);
 
                     string temp = strTime + "_" + folderName;
                     saveFileDialog_Destination.FileName = temp;

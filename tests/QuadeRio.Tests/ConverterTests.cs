@@ -61,6 +61,8 @@ namespace QuadeRio.Tests
                 Assert.Equal(13, format.SelectedIndex);
                 Assert.False(format.Visible);
                 Assert.DoesNotContain(Its.Get<TabPage>(converter, "SearchPage"), Its.Get<TabControl>(converter, "TabCtrl").TabPages.Cast<TabPage>());
+                format.SelectedIndex = 16;
+                Assert.Contains(Its.Get<TabPage>(converter, "SearchPage"), Its.Get<TabControl>(converter, "TabCtrl").TabPages.Cast<TabPage>());
                 Assert.Matches("^-+MBOX to PDF Converter$", converter.Text);
             });
         }
@@ -110,6 +112,24 @@ namespace QuadeRio.Tests
                 Assert.All(File.ReadAllLines(log), line => Assert.StartsWith("explorer.exe /", line));
                 Assert.True(Its.Get<Button>(converter, "cmdConvert").Enabled);
             }, new[] { "sub", "archive.mbox" }, new[] { "inbox.mbox" });
+        }
+
+        [Fact]
+        public void AttachmentFoundBesideTheMailboxIsEmbeddedAndKept()
+        {
+            Dialogs dialogs = new Dialogs();
+            string dir = Data.Mailboxes();
+            string note = Path.Combine(dir, "Mbox-Examine", "note.txt");
+            Directory.CreateDirectory(Path.GetDirectoryName(note));
+            File.WriteAllText(note, "kept");
+            File.WriteAllText(Path.Combine(dir, "inbox.mbox"), new System.Text.RegularExpressions.Regex("\n\n").Replace(Data.Message(1, "Notes café"), "\nX-Attachment-Id: \"note.txt\"\n\n", 1));
+            WithConverter(dialogs, dir, converter =>
+            {
+                string output = Convert(dialogs, converter);
+                Assert.Equal(new[] { "Notes café232026.pdf" }, Pdfs(output + "/inbox.mbox"));
+                Assert.Contains("note.txt", Encoding.UTF8.GetString(new PdfReader(output + "/inbox.mbox/Notes café232026.pdf").GetPageContent(1)));
+                Assert.Equal("kept", File.ReadAllText(note));
+            });
         }
 
         [Fact]
