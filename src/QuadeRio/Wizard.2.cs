@@ -344,6 +344,7 @@ namespace QuadeRio
             {
 
                 folders.Clear();
+                bool blExportVisible = this.PBExport.Visible;
                 this.PBExport.Visible = false;
                 FolderSelect.FolderSelectDialog folderDlg = new FolderSelect.FolderSelectDialog();
 
@@ -366,6 +367,8 @@ namespace QuadeRio
                     LoadTreeview.RunWorkerAsync();
 
                 }
+                else
+                    this.PBExport.Visible = blExportVisible;
             }
             catch
             {
@@ -394,6 +397,7 @@ namespace QuadeRio
                     System.Diagnostics.Process proc = System.Diagnostics.Process.Start("TestOCR.exe", pdfArgument);
                     // Blocks the UI thread until the tool exits, so CreateAllNodesForOtherfiles sees its output.
                     proc.WaitForExit();
+                    proc.Dispose();
                     CreateAllNodesForOtherfiles();
                 }
                 

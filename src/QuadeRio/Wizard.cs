@@ -240,10 +240,12 @@ namespace QuadeRio
                 int m_count = 0;
                 // Progress is signalled with 0 before reading and -1 when done.
                 HandleAddProgress(null, 0);
+                FileStream fStream = null;
+                MboxrdStorageReader reader = null;
                 try
                 {
-                    FileStream fStream = new FileStream(filePath, FileMode.Open, FileAccess.Read);
-                    MboxrdStorageReader reader = new MboxrdStorageReader(fStream, new MboxLoadOptions());
+                    fStream = new FileStream(filePath, FileMode.Open, FileAccess.Read);
+                    reader = new MboxrdStorageReader(fStream, new MboxLoadOptions());
                     MailMessage message = reader.ReadNextMessage();
                     while (message != null)
                     {
@@ -316,6 +318,13 @@ namespace QuadeRio
 
                 }
                 catch { }
+                finally
+                {
+                    if (reader != null)
+                        reader.Dispose();
+                    if (fStream != null)
+                        fStream.Close();
+                }
                 ReadTasks();
                 HandleAddProgress(null, -1);
                 

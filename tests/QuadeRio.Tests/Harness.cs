@@ -55,8 +55,8 @@ namespace QuadeRio.Tests
 
     /// <summary>
     /// Answers the program's dialogs as a user would: message boxes are read and closed (Yes/No
-    /// boxes with Answer), folder and save dialogs get FolderPath and SavePath, and a form of a
-    /// type given to On runs its action while it is shown.
+    /// boxes with Answer), folder and save dialogs get FolderPath (none cancels) and SavePath,
+    /// and a form of a type given to On runs its action while it is shown.
     /// </summary>
     sealed class Dialogs : IDisposable
     {
@@ -109,7 +109,7 @@ namespace QuadeRio.Tests
                     if (owner is FolderBrowserDialog folder)
                     {
                         folder.SelectedPath = FolderPath;
-                        f.DialogResult = DialogResult.OK;
+                        f.DialogResult = FolderPath == null ? DialogResult.Cancel : DialogResult.OK;
                     }
                     else
                     {

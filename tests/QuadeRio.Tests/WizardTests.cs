@@ -41,6 +41,13 @@ namespace QuadeRio.Tests
         [Fact]
         public void OpenFolderShowsItsFilesAndSubFolders()
         {
+            using (Dialogs dialogs = new Dialogs())
+            using (Wizard wizard = new Wizard())
+            {
+                wizard.Show();
+                Its.Get<ToolStripButton>(wizard, "readSNPstfilebtn").PerformClick();
+                Assert.True(Its.Get<PictureBox>(wizard, "PBExport").Visible);
+            }
             string dir = Data.Mailboxes();
             using (Dialogs dialogs = new Dialogs())
             using (Wizard wizard = Open(dialogs, dir))
@@ -57,10 +64,12 @@ namespace QuadeRio.Tests
         [Fact]
         public void SelectingMailboxListsItsMessagesAndTasks()
         {
+            string dir = Data.Mailboxes();
             using (Dialogs dialogs = new Dialogs())
-            using (Wizard wizard = Open(dialogs, Data.Mailboxes()))
+            using (Wizard wizard = Open(dialogs, dir))
             {
                 Select(wizard, "inbox.mbox");
+                File.Open(Path.Combine(dir, "inbox.mbox"), FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
                 ListViewItem[] rows = Rows(wizard).Items.Cast<ListViewItem>().ToArray();
                 // Pos, EntryId, PosIndex (attachment mark), From, ReceivedDate, Subject; the
                 // quoted ">From " lines do not split a message.
